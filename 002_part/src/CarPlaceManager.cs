@@ -44,6 +44,7 @@ public class CarPlaceManager : MonoBehaviour {
         // carManager.vehicles by this key, so it must be set before Start runs.
         PlayerPrefs.SetInt("currentCar", currentCar);
 
+        AdColony.OnVideoFinished = OnVideoFinished;
     }
 
     void OnVideoFinished(bool ad_shown) {
@@ -64,12 +65,21 @@ public class CarPlaceManager : MonoBehaviour {
     }
     // Use this for initialization
     void Start() {
-        OpenColorsPage();
-
         cars = GameObject.Find("Cylinder");
 
         cars.transform.GetChild(PlayerPrefs.GetInt("selectedCar")).gameObject.SetActive(true);
-      
+        // The selected car is always one the player owns.
+        carBought = true;
+
+        OpenCarPages();
+    }
+
+    /// <summary>
+    /// Opens the shown car's pages from the colours page and refreshes them and its stats.
+    /// </summary>
+    void OpenCarPages() {
+        OpenColorsPage();
+
         // Textured cars have no colour choice. For them the colours page is hidden, its tab is
         // disabled, and the upgrades page opens instead.
         if (!carManager.vehicles[currentCar].Textured) {
@@ -105,9 +115,46 @@ public class CarPlaceManager : MonoBehaviour {
     }
 
     public void OnRightClick() {
+        ShowCar(currentCar + 1);
     }
 
     public void OnLeftClick() {
+        ShowCar(currentCar - 1);
+    }
+
+    /// <summary>
+    /// Swaps the shown model under "Cylinder". An owned car gets its tabs, pages and stats as after
+    /// BuyCar; a locked one hides the tabs, disables play and is offered for its price.
+    /// </summary>
+    void ShowCar(int carId) {
+        prevCarId = currentCar;
+        currentCar = carId;
+        PlayerPrefs.SetInt("currentCar", currentCar);
+        cars.transform.GetChild(prevCarId).gameObject.SetActive(false);
+        cars.transform.GetChild(currentCar).gameObject.SetActive(true);
+
+        carBought = carManager.vehicles[currentCar].Price == 0;
+        colors.parent.parent.gameObject.SetActive(carBought);
+        wheels.parent.parent.gameObject.SetActive(carBought);
+        upgrades.parent.parent.gameObject.SetActive(carBought);
+        GameObject.FindGameObjectWithTag("PlayBtn").GetComponent<Button>().interactable = carBought;
+
+        if (carBought) {
+            CancelBuy();
+            SetDefaultUpgrades();
+            OpenCarPages();
+        }
+        else {
+            carStatsManager.SetSliderSettings();
+            switch (PlayerPrefs.GetString("lang")) {
+                case "tr":
+                    PromptToBuyCar("BU ARACI " + carManager.vehicles[currentCar].Price + " PARAYA AÇMAK İSTİYOR MUSUNUZ?");
+                    break;
+                default:
+                    PromptToBuyCar("DO YOU WANT TO UNLOCK THIS CAR FOR " + carManager.vehicles[currentCar].Price + "?");
+                    break;
+            }
+        }
     }
 
     void PromptToBuyCar(string text) {
@@ -190,7 +237,8 @@ public class CarPlaceManager : MonoBehaviour {
         buyPanel.transform.Find("YesBtn").GetComponent<Button>().onClick.AddListener(delegate { ShowVideoAds(); });
     }
 
-    void ShowVideoAds() {
+    public void ShowVideoAds() {
+        AdColony.ShowVideoAd(zoneId);
     }
 
     void CancelBuy() {

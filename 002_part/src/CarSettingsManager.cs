@@ -9,6 +9,7 @@ public class CarSettingsManager : MonoBehaviour {
     public GameObject tiresB, colorsB, upgradesB;
     public VehicleManager vehicleManager;
     public CarStatsManager carStatsManager;
+    public CarPlaceManager carPlaceManager;
     public GameObject buyPanel, likePanel, winPanel;
     private ColorPick prevCol;
     private wheel prevTire;
@@ -197,7 +198,11 @@ public class CarSettingsManager : MonoBehaviour {
 		buyPanel.transform.Find("YesBtn").GetComponent<Button>().onClick.AddListener(()=>ShowVideoAds());
 		buyPanel.transform.Find("NoBtn").GetComponent<Button>().onClick.AddListener(()=>CancelBuy());
 	}
+	/// <summary>
+	/// The video's reward is paid by CarPlaceManager, which the video SDK reports to.
+	/// </summary>
 	private void ShowVideoAds(){
+		carPlaceManager.ShowVideoAds ();
 	}
 	/// <summary>
 	/// Every upgrade adds a fixed 5 to one stat of the current car and to its saved bonus; e.g.

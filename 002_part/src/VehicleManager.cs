@@ -91,6 +91,10 @@ public class VehicleManager : MonoBehaviour {
 
     }
     public void SetCarUpgrade(int speed, int brake, int steer) {
+        Vehicle car = GameObject.FindGameObjectWithTag("Player").GetComponent<Vehicle>();
+        car.Speed = speed;
+        car.Brake = brake;
+        car.Steer = steer;
     }
 
 }
