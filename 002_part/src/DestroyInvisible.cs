@@ -14,6 +14,6 @@ public class DestroyInvisible : MonoBehaviour {
 	/// Re-tags the parent, not this object, once no camera renders it. The parent must exist.
 	/// </summary>
 	void OnBecameInvisible(){
-		gameObject.transform.parent.tag="AiCarInvis";
+		gameObject.transform.parent.tag="AICarInvis";
 	}
 }

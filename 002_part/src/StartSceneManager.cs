@@ -122,7 +122,7 @@ public class StartSceneManager : MonoBehaviour
         //start async operation
         async = Application.LoadLevelAsync(levelName);
 
-        Load();
+        StartCoroutine(Load());
 
     }
 
