@@ -1,0 +1,77 @@
+using StartApp;
+using UnityEngine;
+using Xunit;
+
+public class StartMenuTests : SceneTest {
+
+	public StartMenuTests () {
+		Scenes.Open ("StartScene");
+	}
+
+	[Fact]
+	public void StartButtonShowsTheLoadingPanelAndLoadsTheGarage () {
+		Tap ("Canvas/ButtonPanel/StartBtn");
+		Assert.True (Shown ("Canvas/LoadingPanel"));
+		PlayerLoop.Frame ();
+		Assert.Equal ("CarSelect", Scene);
+	}
+
+	[Fact]
+	public void AsyncLoadHoldsTheGarageUntilTheCarAnimationStops () {
+		Tap ("Canvas/ButtonPanel/GarageBtn");
+		Assert.True (Get ("Canvas/ButtonPanel").GetComponent<Animation> ().isPlaying);
+		Assert.True (Get ("Canvas/LoadingText").GetComponent<Animation> ().isPlaying);
+		Run (1);
+		Assert.Equal ("StartScene", Scene);
+		// 400 degrees a second over the 50 frames: the wheel has turned on past the first circle.
+		Assert.InRange (Get ("Car/Wheel1").transform.localEulerAngles.x, 1, 359);
+		Run (1);
+		Assert.Equal ("CarSelect", Scene);
+	}
+
+	[Fact]
+	public void SettingsPanelOpensClosesAndKeepsVolumesAndQuality () {
+		Tap ("Canvas/ButtonPanel/SettingsBtn");
+		Assert.True (Shown ("Canvas/SettingsPanel"));
+		StartSceneManager menu = Get ("StartSceneManager").GetComponent<StartSceneManager> ();
+		menu.musicSlider.value = 0.25f;
+		menu.OnMusicValChanged ();
+		menu.soundSlider.value = 0.5f;
+		menu.OnSoundValChanged ();
+		Tap ("Canvas/SettingsPanel/Quality4");
+		Assert.Equal (3, QualitySettings.GetQualityLevel ());
+		Tap ("Canvas/SettingsPanel/BackBtn");
+		Assert.False (Shown ("Canvas/SettingsPanel"));
+
+		Scenes.Open ("StartScene");
+		menu = Get ("StartSceneManager").GetComponent<StartSceneManager> ();
+		Assert.Equal (0.25f, menu.musicSlider.value);
+		Assert.Equal (0.5f, menu.soundSlider.value);
+	}
+
+	[Fact]
+	public void MusicBoxIsKeptOnceAndFollowsMusicVal () {
+		Assert.Equal (1f, PlayerPrefs.GetFloat ("musicVal"));
+		PlayerPrefs.SetFloat ("musicVal", 0.4f);
+		PlayerLoop.Frame ();
+		Assert.Equal (0.4f, GameObject.Find ("MusicBox").GetComponent<AudioSource> ().volume);
+
+		Application.LoadLevel ("StartScene");
+		PlayerLoop.Frame ();
+		GameObject[] boxes = GameObject.FindGameObjectsWithTag ("MusicBox");
+		Assert.Equal (2, boxes.Length);
+		Assert.NotNull (boxes[0].GetComponent<DontDestroy> ());
+		Assert.Null (boxes[1].GetComponent<DontDestroy> ());
+		Application.LoadLevel ("StartScene");
+		PlayerLoop.Frame ();
+		Assert.Equal (2, GameObject.FindGameObjectsWithTag ("MusicBox").Length);
+	}
+
+	[Fact]
+	public void AdsStartAndAskForTheSplashOnEachGuiPass () {
+		Assert.True (StartAppWrapper.initialized);
+		int before = StartAppWrapper.splashRequests;
+		Get ("StartSceneManager").SendMessage ("OnGUI");
+		Assert.Equal (before + 1, StartAppWrapper.splashRequests);
+	}
+}
