@@ -23,8 +23,8 @@ public class StartMenuTests : SceneTest {
 		Assert.True (Get ("Canvas/LoadingText").GetComponent<Animation> ().isPlaying);
 		Run (1);
 		Assert.Equal ("StartScene", Scene);
-		// 400 degrees a second over the 50 frames: the wheel has turned on past the first circle.
-		Assert.InRange (Get ("Car/Wheel1").transform.localEulerAngles.x, 1, 359);
+		// 400 degrees a second: one whole turn and 40 degrees.
+		Assert.Equal (40, Get ("Car/Wheel1").transform.localEulerAngles.x, 2);
 		Run (1);
 		Assert.Equal ("CarSelect", Scene);
 	}
