@@ -207,6 +207,7 @@ public class GarageTests : SceneTest {
 		Scenes.Open ("CarSelect");
 		Tap ("Canvas/FreebiesBtn");
 		Tap ("Canvas/LikePanel/Fb/YesBtn");
+		Assert.Equal ("https://www.facebook.com/example-studio", Application.openedURL);
 		Tap ("Canvas/LikePanel/Fb/YesBtn");
 		Tap ("Canvas/LikePanel/Tw/YesBtn");
 		Tap ("Canvas/LikePanel/Rate/YesBtn");
