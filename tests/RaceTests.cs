@@ -111,6 +111,8 @@ public class RaceTests : SceneTest {
 		PlayerPrefs.SetInt ("GameMode", 1);
 		StartRace ();
 		Run (2);
+		Drive (3);
+		Assert.True (int.Parse (car.speedText.text) > 95);
 		Collider lane = GameObject.Find ("OncomingLane").GetComponent<Collider> ();
 		car.gameObject.SendMessage ("OnTriggerEnter", lane);
 		Run (1);

@@ -472,9 +472,9 @@ public class CarControlScript : MonoBehaviour {
 
 	void OnTriggerEnter (Collider col) {
 
-		// A pass scores only when the speedometer shows more than 95, and each AI car can score
-		// only once.
-		if ((int)(speed * 5) > 95 && (!col.gameObject.GetComponent<AddConstantForce>().collided)) {
+		// A pass scores only past a traffic car (one with AddConstantForce) when the speedometer
+		// shows more than 95, and each AI car can score only once.
+		if ((int)(speed * 5) > 95 && col.gameObject.GetComponent<AddConstantForce>() != null && (!col.gameObject.GetComponent<AddConstantForce>().collided)) {
 
 			col.gameObject.GetComponent<AddConstantForce>().collided = true;
 
