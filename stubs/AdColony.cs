@@ -1,13 +1,15 @@
 // Stand-in for the AdColony rewarded-video SDK (written here from its callers, not its code):
-// there is no video here, so ShowVideoAd reports the video as watched to the end at once.
+// there is no video here, so ShowVideoAd reports that none was watched. Only a test sets
+// videoWatched to report one watched to the end.
 using System;
 
 public static class AdColony {
 	public static Action<bool> OnVideoFinished;
+	public static bool videoWatched;
 
 	public static void ShowVideoAd (string zoneId) {
 		if (OnVideoFinished != null) {
-			OnVideoFinished (true);
+			OnVideoFinished (videoWatched);
 		}
 	}
 }

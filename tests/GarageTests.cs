@@ -91,6 +91,7 @@ public class GarageTests : SceneTest {
 		Tap ("Canvas/Right");
 		Tap ("Canvas/BuyPanel/YesBtn");
 		Assert.Equal ("YOU DO NOT HAVE ENOUGH MONEY TO UNLOCK THIS CAR. WOULD YOU LIKE TO WATCH A SPONSORED VIDEO AND WIN 250 MONEY?", Text ("Canvas/BuyPanel/Image/Text"));
+		AdColony.videoWatched = true;
 		Tap ("Canvas/BuyPanel/YesBtn");
 		Assert.Equal ("250", Text ("Canvas/TotalMoney"));
 		Assert.False (Shown ("Canvas/BuyPanel"));
@@ -104,6 +105,10 @@ public class GarageTests : SceneTest {
 		Scenes.Open ("CarSelect");
 		Tap ("Canvas/GetMoneyBtn");
 		Assert.Equal ("TO WIN 250 MONEY BY WATCHING THE VIDEO, PLEASE TOUCH \"YES\".", Text ("Canvas/BuyPanel/Image/Text"));
+		Tap ("Canvas/BuyPanel/YesBtn");
+		Assert.Equal (0, PlayerPrefs.GetInt ("totalMoney"));
+		Assert.False (Shown ("Canvas/WinPanel"));
+		AdColony.videoWatched = true;
 		Tap ("Canvas/BuyPanel/YesBtn");
 		Assert.Equal (250, PlayerPrefs.GetInt ("totalMoney"));
 		Tap ("Canvas/WinPanel/YesBtn");
@@ -246,6 +251,7 @@ public class GarageTests : SceneTest {
 		Tap ("Canvas/Right");
 		Assert.Equal ("BU ARACI 3000 PARAYA AÇMAK İSTİYOR MUSUNUZ?", Text ("Canvas/BuyPanel/Image/Text"));
 		Tap ("Canvas/BuyPanel/YesBtn");
+		AdColony.videoWatched = true;
 		Tap ("Canvas/BuyPanel/YesBtn");
 		Assert.Equal ("TEBRİKLER, 250 PARA KAZANDINIZ.", Text ("Canvas/WinPanel/Image/Text"));
 	}

@@ -14,6 +14,7 @@ public abstract class SceneTest {
 		PlayerLoop.Clear ();
 		Input.acceleration = new Vector3 ();
 		Input.axes.Clear ();
+		AdColony.videoWatched = false;
 	}
 
 	/// <summary>The object at a path whose first part is a shown root, e.g. "Canvas/BuyPanel".</summary>
