@@ -8,8 +8,7 @@ using UnityEngine.UI;
 public static class Program {
 
 	static string Text (string path) {
-		int slash = path.IndexOf ('/');
-		return GameObject.Find (path.Substring (0, slash)).transform.Find (path.Substring (slash + 1)).GetComponent<Text> ().text;
+		return Scenes.Get (path).GetComponent<Text> ().text;
 	}
 
 	public static void Main () {
@@ -20,7 +19,7 @@ public static class Program {
 
 		Console.WriteLine ("> tap Start");
 		Scenes.Tap ("Canvas/ButtonPanel/StartBtn");
-		Console.WriteLine ("loading panel shown: " + GameObject.Find ("Canvas").transform.Find ("LoadingPanel").gameObject.activeSelf);
+		Console.WriteLine ("loading panel shown: " + Scenes.Get ("Canvas/LoadingPanel").activeSelf);
 		PlayerLoop.Frame ();
 		Console.WriteLine ("[" + SceneManager.loadedScene + "] money " + Text ("Canvas/TotalMoney") + ", car " + PlayerPrefs.GetInt ("currentCar")
 			+ ": brake " + Text ("Canvas/Stats/FRENVAL") + ", steer " + Text ("Canvas/Stats/MANEVRAVAL") + ", speed " + Text ("Canvas/Stats/HIZIVMEVAL"));
@@ -66,6 +65,6 @@ public static class Program {
 			+ " km, high speed " + Text ("Canvas/OverScreen/Panel/HSpeed") + " s, close passes " + Text ("Canvas/OverScreen/Panel/Cut")
 			+ ", wrong way " + Text ("Canvas/OverScreen/Panel/WrongWay") + " s");
 		Console.WriteLine ("money won " + Text ("Canvas/OverScreen/Panel/TotalMoney") + ", totalMoney " + Text ("Canvas/OverScreen/Image/TotalMoney")
-			+ (GameObject.Find ("Canvas").transform.Find ("OverScreen/HighScore").gameObject.activeSelf ? ", new high score" : ""));
+			+ (Scenes.Get ("Canvas/OverScreen/HighScore").activeSelf ? ", new high score" : ""));
 	}
 }

@@ -33,14 +33,19 @@ public static class Scenes {
 		PlayerLoop.Frame ();
 	}
 
-	/// <summary>
-	/// Taps the button at a path such as "BuyPanel/YesBtn" as the player would: only a shown,
-	/// interactable button answers.
-	/// </summary>
-	public static void Tap (string path) {
+	/// <summary>The object at a path whose first part is a shown root, e.g. "Canvas/BuyPanel".</summary>
+	public static GameObject Get (string path) {
 		int slash = path.IndexOf ('/');
 		Transform root = GameObject.Find (slash < 0 ? path : path.Substring (0, slash)).transform;
-		Button button = (slash < 0 ? root : root.Find (path.Substring (slash + 1))).GetComponent<Button> ();
+		return (slash < 0 ? root : root.Find (path.Substring (slash + 1))).gameObject;
+	}
+
+	/// <summary>
+	/// Taps the button at a path such as "Canvas/BuyPanel/YesBtn" as the player would: only a
+	/// shown, interactable button answers.
+	/// </summary>
+	public static void Tap (string path) {
+		Button button = Get (path).GetComponent<Button> ();
 		if (button.interactable && button.gameObject.activeInHierarchy) {
 			button.onClick.Invoke ();
 		}

@@ -17,11 +17,8 @@ public abstract class SceneTest {
 		AdColony.videoWatched = false;
 	}
 
-	/// <summary>The object at a path whose first part is a shown root, e.g. "Canvas/BuyPanel".</summary>
 	protected static GameObject Get (string path) {
-		int slash = path.IndexOf ('/');
-		Transform root = GameObject.Find (slash < 0 ? path : path.Substring (0, slash)).transform;
-		return (slash < 0 ? root : root.Find (path.Substring (slash + 1))).gameObject;
+		return Scenes.Get (path);
 	}
 
 	protected static string Text (string path) {
