@@ -359,7 +359,8 @@ public class CarControlScript : MonoBehaviour {
 		// Every impact levels the body roll.
 		body.rotation = Quaternion.Euler (body.rotation.eulerAngles.x, body.rotation.eulerAngles.y, 0);
 
-		if (col.gameObject.tag == "AICar" || col.gameObject.tag == "AICarInvis") {
+		// Once the run is over, further hits with traffic change nothing.
+		if (!gameOver && (col.gameObject.tag == "AICar" || col.gameObject.tag == "AICarInvis")) {
 
 			// Only impacts faster than 8 count as crashes. Softer contacts just spawn the hit
 			// effect.
