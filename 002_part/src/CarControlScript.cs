@@ -133,9 +133,9 @@ public class CarControlScript : MonoBehaviour {
 
 	void FixedUpdate() {
 
-		GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("soundVal");
-
 		if (!gameOver) {
+
+			GetComponent<AudioSource>().volume = PlayerPrefs.GetFloat("soundVal");
 
 			if (wrongWay) {
 
