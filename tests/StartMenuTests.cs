@@ -56,15 +56,12 @@ public class StartMenuTests : SceneTest {
 		PlayerLoop.Frame ();
 		Assert.Equal (0.4f, GameObject.Find ("MusicBox").GetComponent<AudioSource> ().volume);
 
+		GameObject box = GameObject.Find ("MusicBox");
 		Application.LoadLevel ("StartScene");
 		PlayerLoop.Frame ();
-		GameObject[] boxes = GameObject.FindGameObjectsWithTag ("MusicBox");
-		Assert.Equal (2, boxes.Length);
-		Assert.NotNull (boxes[0].GetComponent<DontDestroy> ());
-		Assert.Null (boxes[1].GetComponent<DontDestroy> ());
 		Application.LoadLevel ("StartScene");
 		PlayerLoop.Frame ();
-		Assert.Equal (2, GameObject.FindGameObjectsWithTag ("MusicBox").Length);
+		Assert.Equal (new[] { box }, GameObject.FindGameObjectsWithTag ("MusicBox"));
 	}
 
 	[Fact]

@@ -11,8 +11,8 @@ public class DontDestroy : MonoBehaviour {
 		}
 		GetComponent<AudioSource> ().volume = PlayerPrefs.GetFloat ("musicVal", 1f);
 		if (GameObject.FindGameObjectsWithTag("MusicBox").Length != 1) {
-			// A duplicate removes only this component, not its GameObject or AudioSource.
-			Destroy (this);
+			// A duplicate removes its whole GameObject, so only the first music source plays.
+			Destroy (gameObject);
 		} else {
 			DontDestroyOnLoad (this);
 		}
