@@ -244,9 +244,10 @@ public class CarPlaceManager : MonoBehaviour {
     void CancelBuy() {
         RefreshTotalMoney();
 
-        // All Yes listeners are dropped, so the next prompt attaches its own action without the
-        // old one.
+        // All Yes and No listeners are dropped, so the next prompt attaches its own actions without
+        // the old ones.
         buyPanel.transform.Find("YesBtn").GetComponent<Button>().onClick.RemoveAllListeners();
+        buyPanel.transform.Find("NoBtn").GetComponent<Button>().onClick.RemoveAllListeners();
 
         buyPanel.SetActive(false);
 

@@ -118,8 +118,8 @@ public class CarSettingsManager : MonoBehaviour {
 		totalMoney.text = PlayerPrefs.GetInt("totalMoney").ToString();
 	}
 	/// <summary>
-	/// Each prompt adds listeners without removing earlier ones on NoBtn; CancelBuy clears only
-	/// YesBtn, so each prompt opens with just its own Yes handler.
+	/// Each prompt adds its Yes and No listeners; CancelBuy clears both, so each prompt opens with
+	/// just its own handlers.
 	/// </summary>
 	private void PromptToBuyColor(ColorPick col){
 		buyPanel.SetActive (true);
@@ -248,11 +248,12 @@ public class CarSettingsManager : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Closes the panel and reloads the money label. Only YesBtn listeners are cleared.
+	/// Closes the panel and reloads the money label. YesBtn and NoBtn listeners are cleared.
 	/// </summary>
 	private void CancelBuy(){
 		RefreshTotalMoney ();
 		buyPanel.transform.Find("YesBtn").GetComponent<Button>().onClick.RemoveAllListeners();
+		buyPanel.transform.Find("NoBtn").GetComponent<Button>().onClick.RemoveAllListeners();
 		buyPanel.SetActive (false);
 	}
 	/// <summary>
