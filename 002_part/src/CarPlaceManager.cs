@@ -265,6 +265,7 @@ public class CarPlaceManager : MonoBehaviour {
 
         winPanel.SetActive(true);
 
+        winPanel.transform.Find("YesBtn").GetComponent<Button>().onClick.RemoveAllListeners();
         winPanel.transform.Find("YesBtn").GetComponent<Button>().onClick.AddListener(delegate { ActivatePricePanel(); });
     }
     void ActivatePricePanel() {

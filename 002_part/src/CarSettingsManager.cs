@@ -287,11 +287,12 @@ public class CarSettingsManager : MonoBehaviour {
 		SetCurrentVehicleWheel(vehicleManager.vehicles[PlayerPrefs.GetInt("currentCar")].Wheels);
 	}
 	/// <summary>
-	/// Each call adds another close listener to YesBtn; every one of them only hides the panel.
+	/// Each call leaves YesBtn with one listener, which only hides the panel.
 	/// </summary>
 	private void ShowWinPanel(string text){
 		winPanel.transform.Find ("Image/Text").GetComponent<Text> ().text = text;
 		winPanel.SetActive (true);
+		winPanel.transform.Find ("YesBtn").GetComponent<Button> ().onClick.RemoveAllListeners ();
 		winPanel.transform.Find ("YesBtn").GetComponent<Button> ().onClick.AddListener (()=>{
 			winPanel.SetActive (false);
 		});

@@ -97,6 +97,7 @@ public class LikeManager : MonoBehaviour {
 		// The panel needs "Image/Text" and "YesBtn" children, or Find returns null.
 		winPanel.transform.Find ("Image/Text").GetComponent<Text> ().text = text;
 		winPanel.SetActive (true);
+		winPanel.transform.Find ("YesBtn").GetComponent<Button> ().onClick.RemoveAllListeners ();
 		winPanel.transform.Find ("YesBtn").GetComponent<Button> ().onClick.AddListener (() => {
 			winPanel.SetActive (false);
 		});
