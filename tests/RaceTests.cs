@@ -151,7 +151,7 @@ public class RaceTests : SceneTest {
 		Pass ("AICar0");
 		Crash ("AICar1", 8.5f);
 		Assert.NotNull (GameObject.Find ("Explosion(Clone)"));
-		// A second hard hit before the over screen shows neither shows it again nor pays twice.
+		// A second hard hit before the over screen appears neither shows it again nor pays twice.
 		Crash ("AICar0", 20);
 		Run (0.4f);
 		Assert.False (car.overScreen.activeSelf);
