@@ -330,7 +330,7 @@ public class CarPlaceManager : MonoBehaviour {
             carManager.vehicles[PlayerPrefs.GetInt("currentCar")].SetCarWheel(tempTire.GetComponent<wheel>());
 
             foreach (Transform it in wheels) {
-                it.gameObject.GetComponent<wheel>().RefresWheel();
+                it.gameObject.GetComponent<wheel>().RefreshWheel();
             }
 
 

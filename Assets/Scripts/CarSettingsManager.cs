@@ -269,7 +269,7 @@ public class CarSettingsManager : MonoBehaviour {
 			}
 			PlayerPrefsX.SetIntArray ("CarsForWheel" + tire.wheelId, tire.availableCarIds);
 			PlayerPrefs.SetInt ("totalMoney", PlayerPrefs.GetInt ("totalMoney") - tire.price);
-			tire.RefresWheel();
+			tire.RefreshWheel();
 			CancelBuy();
 		}else{
 			switch (PlayerPrefs.GetString ("lang")) {

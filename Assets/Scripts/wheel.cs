@@ -22,13 +22,13 @@ public class wheel : MonoBehaviour {
 				availableCarIds = PlayerPrefsX.GetIntArray ("CarsForWheel" + wheelId);
 			}
 		}
-		RefresWheel ();
+		RefreshWheel ();
 	}
 
 	/// <summary>
 	/// Shows the "Blue" overlay with the price while the current car does not own the wheel.
 	/// </summary>
-	public void RefresWheel(){
+	public void RefreshWheel(){
 		if (System.Array.IndexOf (availableCarIds, PlayerPrefs.GetInt ("currentCar")) == -1) {
 			transform.Find ("Blue").gameObject.SetActive (true);
 			transform.Find ("Blue/Text").GetComponent <Text>().text = price.ToString ();
