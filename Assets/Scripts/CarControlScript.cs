@@ -49,7 +49,7 @@ public class CarControlScript : MonoBehaviour {
 
 	public int[] pitchVolumes;
 
-	int cnt = 0;
+	int gearShifts = 0;
 	int cnt2 = 12;
 	int comboPoint = 1;
 	int cutCount = 0;
@@ -99,7 +99,7 @@ public class CarControlScript : MonoBehaviour {
 
 		// Only cars below 9 get the saved body colour. The colour goes on the first of material
 		// slots 0, 4 or 1 whose material is named "Color".
-		if (PlayerPrefs.GetInt ("selectedCar") < 9) {
+		if (car < 9) {
 			if (GameObject.FindGameObjectWithTag ("BodyColor").GetComponent<Renderer> ().sharedMaterials [0].name == "Color") {
 				GameObject.FindGameObjectWithTag ("BodyColor").GetComponent<Renderer> ().sharedMaterials [0].SetColor ("_Color", PlayerPrefsX.GetColor ("Car" + car + "ColorCode"));
 			} else if (GameObject.FindGameObjectWithTag ("BodyColor").GetComponent<Renderer> ().sharedMaterials [4].name == "Color") {
@@ -181,7 +181,7 @@ public class CarControlScript : MonoBehaviour {
 				// The extra acceleration decays by 0.4 per second down to 1.8, so pickup is
 				// strongest right after pressing gas.
 				if (tempTorque > 1.8f) {
-					tempTorque -= (Time.deltaTime / 02.5f);
+					tempTorque -= (Time.deltaTime / 2.5f);
 				}
 
 				// Forward motion is along world x. Steering goes into z from the phone's sideways
@@ -190,7 +190,7 @@ public class CarControlScript : MonoBehaviour {
 
 			} else {
 			
-				tempTorque = torque + (0.5f);
+				tempTorque = torque + 0.5f;
 				speed = GetComponent<Rigidbody> ().velocity.x - (tempTorque / 10) * (Time.deltaTime / 2);
 			}
 
@@ -255,10 +255,7 @@ public class CarControlScript : MonoBehaviour {
 
 	void SetOthers() {
 
-		float howMuch = 0f;
-	
-
-		howMuch = 09f * Input.acceleration.x;
+		float howMuch = 9f * Input.acceleration.x;
 
 		// Body roll follows the tilt only while the roll is within 5° of level, which stops it
 		// from rolling over.
@@ -300,9 +297,7 @@ public class CarControlScript : MonoBehaviour {
 
 	void SetOthersUsingKeyboard() {
 
-		float howMuch = 0f;
-
-		howMuch = 4f * Input.GetAxis("Horizontal") * (-1);
+		float howMuch = 4f * Input.GetAxis("Horizontal") * (-1);
 
 
 
@@ -576,7 +571,7 @@ public class CarControlScript : MonoBehaviour {
 
 			tempMinSpeed = mSpeed;
 
-			cnt++;
+			gearShifts++;
 		}
 
 
