@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -23,9 +22,6 @@ public class CarPlaceManager : MonoBehaviour {
     public CarStatsManager carStatsManager;
 
     bool carBought;
-    static Dictionary<string, int> ck;
-    static Dictionary<string, int> cl;
-    static Dictionary<string, int> cm;
     string zoneId = "YOUR_AD_ZONE_ID";
     void Awake() {
 
