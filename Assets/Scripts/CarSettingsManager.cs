@@ -227,12 +227,12 @@ public class CarSettingsManager : MonoBehaviour {
 			}
 			// Per-car, per-upgrade price key. It is doubled after each purchase, so a saved 100
 			// becomes 200, then 400. A missing key reads as 0 and stays 0.
-			string sVal = "Car" + PlayerPrefs.GetInt ("currentCar") + "PriceForUpgrade" + up.upgradeId + "And" + up.type.ToString ();
+			string priceKey = "Car" + PlayerPrefs.GetInt ("currentCar") + "PriceForUpgrade" + up.upgradeId + "And" + up.type.ToString ();
 			// Sliders and the vehicle are refreshed before the money is taken, and the deduction
 			// uses the price held before RefreshUpgrades runs.
 			carStatsManager.SetSliderSettings ();
 			vehicleManager.SetCarUpgrade (vehicleManager.vehicles [PlayerPrefs.GetInt ("currentCar")].Speed, vehicleManager.vehicles [PlayerPrefs.GetInt ("currentCar")].Brake, vehicleManager.vehicles [PlayerPrefs.GetInt ("currentCar")].Steer);
-			PlayerPrefs.SetInt (sVal, PlayerPrefs.GetInt(sVal)*2);
+			PlayerPrefs.SetInt (priceKey, PlayerPrefs.GetInt(priceKey)*2);
 			PlayerPrefs.SetInt ("totalMoney", PlayerPrefs.GetInt ("totalMoney") - up.price);
 			up.RefreshUpgrades ();
 			CancelBuy ();

@@ -22,7 +22,7 @@ public class CarStatsManager : MonoBehaviour {
 		transform.Find("FRENVAL").gameObject.GetComponent<Text>().text = carManager.vehicles[PlayerPrefs.GetInt("currentCar")].Brake.ToString();
 		transform.Find("MANEVRAVAL").gameObject.GetComponent<Text>().text = carManager.vehicles[PlayerPrefs.GetInt("currentCar")].Steer.ToString();
 		transform.Find("HIZIVMEVAL").gameObject.GetComponent<Text>().text = carManager.vehicles[PlayerPrefs.GetInt("currentCar")].Speed.ToString();
-		transform.Find("FRENSLIDER").gameObject.GetComponent<Slider>().value = (float)carManager.vehicles[PlayerPrefs.GetInt("currentCar")].Brake;
+		transform.Find("FRENSLIDER").gameObject.GetComponent<Slider>().value = carManager.vehicles[PlayerPrefs.GetInt("currentCar")].Brake;
 		transform.Find("MANEVRASLIDER").gameObject.GetComponent<Slider>().value = carManager.vehicles[PlayerPrefs.GetInt("currentCar")].Steer;
 		transform.Find("HIZIVMESLIDER").gameObject.GetComponent<Slider>().value = carManager.vehicles[PlayerPrefs.GetInt("currentCar")].Speed;
 	}
