@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[AddComponentMenu(("Camera-Control/Mouse Look"))]
+[AddComponentMenu("Camera-Control/Mouse Look")]
 public class MouseLook : MonoBehaviour
 {
 
