@@ -16,32 +16,32 @@ public class GameModeSpawner : MonoBehaviour {
 
 		switch (PlayerPrefs.GetInt ("GameMode")) {
 		case 0:
-			SpawnVehicles (oneWay);
+			Spawn (oneWay);
 			break;
 		case 1:
-			SpawnVehicles (twoWay);
+			Spawn (twoWay);
 			break;
 		// Modes 2 and 3 reuse the one-way traffic prefab.
 		case 2:
-			SpawnVehicles (oneWay);
+			Spawn (oneWay);
 			break;
 		case 3:
-			SpawnVehicles (oneWay);
+			Spawn (oneWay);
 			break;
 		}
 
 		switch (PlayerPrefs.GetInt ("SpawnMode")) {
 		case 0:
-			SpawnVehicles (groundRandom);
+			Spawn (groundRandom);
 			break;
 		case 1:
-			SpawnVehicles (groundWater);
+			Spawn (groundWater);
 			break;
 		case 2:
-			SpawnVehicles (groundSand);
+			Spawn (groundSand);
 			break;
 		case 3:
-			SpawnVehicles (groundRandom);
+			Spawn (groundRandom);
 			break;
 		}
 				
@@ -52,8 +52,8 @@ public class GameModeSpawner : MonoBehaviour {
 	void Start () {
 
 	}
-	void SpawnVehicles(GameObject MODE){
-		Instantiate (MODE);
+	void Spawn(GameObject prefab){
+		Instantiate (prefab);
 	}
 
 	// Update is called once per frame
