@@ -21,7 +21,7 @@ public class StartSceneManager : MonoBehaviour
     public Slider musicSlider;
     public Slider soundSlider;
     AsyncOperation async;
-    AsyncOperation asyn;
+    AsyncOperation carSelectLoad;
     public Slider slider;
 
     bool start = false;
@@ -69,7 +69,7 @@ public class StartSceneManager : MonoBehaviour
             // turn 400 degrees per second, e.g. 8 degrees in a 0.02 s frame.
             if (!car.GetComponent<Animation>().isPlaying)
             {
-                asyn.allowSceneActivation = true;
+                carSelectLoad.allowSceneActivation = true;
             }
             else
             {
@@ -84,9 +84,9 @@ public class StartSceneManager : MonoBehaviour
     public void AsyncLoad()
     {
         butPan.GetComponent<Animation>().Play();
-        asyn = Application.LoadLevelAsync("CarSelect");
+        carSelectLoad = Application.LoadLevelAsync("CarSelect");
         // Activation stays held so the car animation can finish first. Update releases it.
-        asyn.allowSceneActivation = false;
+        carSelectLoad.allowSceneActivation = false;
 
 		animTextLoading.GetComponent<Animation> ().Play ();
         car.GetComponent<Animation>().Play();
